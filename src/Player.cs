@@ -78,13 +78,14 @@ public class Player : Character {
 
   public void InflictDamage (int val)
   {
-    // Damage is ignored while dead or while invulnerabilityTimer is positive. Since hits never set
-    // that timer here, damage applies on every hit.
+    // Damage is ignored while dead or while invulnerabilityTimer is positive. A hit that lands
+    // starts that timer at invulnerabilityTime.
     if (Alive && invulnerabilityTimer < 0)
     {
             AkSoundEngine.PostEvent ("Play_MV_hit", gameObject);
       HP -= val;
       Combo = 0;
+      invulnerabilityTimer = invulnerabilityTime;
     }
   }
 

@@ -346,4 +346,18 @@ public class JobTests {
         Host.Frame();
         Assert.Equal("Menu", Host.scene);
     }
+
+    [Fact]
+    public void AHitWithinInvulnerabilityTimeTakesNoHp() {
+        Play.Load("Game");
+        Host.Frame();
+        Player player = Play.Hero();
+        player.InflictDamage(1);
+        Host.Run(1.9f);
+        player.InflictDamage(1);
+        Assert.Equal(9, player.HP);
+        Host.Run(0.2f);
+        player.InflictDamage(1);
+        Assert.Equal(8, player.HP);
+    }
 }
