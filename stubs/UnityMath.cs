@@ -46,9 +46,9 @@ namespace UnityEngine {
         }
 
         // Turns the unit vector a towards the unit vector b by the fraction t of the angle between them.
-        static Vector3 Turn(Vector3 a, Vector3 b, float t, out float angle) {
+        static Vector3 Turn(Vector3 a, Vector3 b, float t) {
             float dot = System.Math.Clamp(Dot(a, b), -1f, 1f);
-            angle = (float)System.Math.Acos(dot);
+            float angle = (float)System.Math.Acos(dot);
             Vector3 side = b - a * dot;
             if (side.sqrMagnitude < 1e-12f)
                 side = dot > 0 ? zero : new Vector3(-a.y, a.x, 0);
@@ -66,7 +66,7 @@ namespace UnityEngine {
             float la = a.magnitude, lb = b.magnitude;
             if (la < 1e-6f || lb < 1e-6f)
                 return a * (1 - t) + b * t;
-            return Turn(a * (1 / la), b * (1 / lb), t, out float angle) * (la + (lb - la) * t);
+            return Turn(a * (1 / la), b * (1 / lb), t) * (la + (lb - la) * t);
         }
 
         public static Vector3 RotateTowards(Vector3 current, Vector3 target, float maxRadiansDelta, float maxMagnitudeDelta) {
@@ -74,9 +74,9 @@ namespace UnityEngine {
             float length = lc + System.Math.Clamp(lt - lc, -maxMagnitudeDelta, maxMagnitudeDelta);
             if (lc < 1e-6f || lt < 1e-6f)
                 return current + (target - current).normalized * System.Math.Min(maxMagnitudeDelta, (target - current).magnitude);
-            Turn(current * (1 / lc), target * (1 / lt), 1, out float angle);
-            float t = angle <= maxRadiansDelta ? 1 : maxRadiansDelta / angle;
-            return Turn(current * (1 / lc), target * (1 / lt), t, out angle) * length;
+            Vector3 a = current * (1 / lc), b = target * (1 / lt);
+            float angle = (float)System.Math.Acos(System.Math.Clamp(Dot(a, b), -1f, 1f));
+            return Turn(a, b, angle <= maxRadiansDelta ? 1 : maxRadiansDelta / angle) * length;
         }
     }
 
