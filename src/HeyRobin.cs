@@ -29,11 +29,13 @@ public class HeyRobin : IA {
 
     /// <summary>
     /// A death spawns nbSeringueOnDeath shots spread evenly around the circle, for example 5 shots
-    /// 72° apart starting straight up. A count of zero spawns none.
+    /// 72° apart starting straight up. A count of zero spawns none, and so does a closing scene.
     /// </summary>
     public override void OnDestroy()
     {
         base.OnDestroy();
+        if (!gameObject.scene.isLoaded)
+            return;
         for (int i = 0; i < nbSeringueOnDeath; i ++)
         {
         Vector3 dir = Quaternion.AngleAxis(360.0f/nbSeringueOnDeath * i, Vector3.back) * Vector3.up;

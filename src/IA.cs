@@ -43,7 +43,8 @@ public abstract class IA : MonoBehaviour {
 
   public virtual void OnDestroy ()
   {
-    if (UseSpecialDeath)
+    // A closing scene spawns nothing, as what it spawned would be left over into the next one.
+    if (UseSpecialDeath && gameObject.scene.isLoaded)
     {
       GameObject go = Instantiate(SpecialDeathFireworks, transform.position, Quaternion.identity) as GameObject;
       go.transform.SetParent(particlePool, true);

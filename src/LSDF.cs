@@ -36,10 +36,12 @@ public class LSDF : IA {
 
   /// <summary>
   /// The base OnDestroy is not called here, so this enemy never spawns the special death effect. It
-  /// always leaves a puddle.
+  /// always leaves a puddle, unless the scene is closing.
   /// </summary>
   public override void OnDestroy()
   {
+    if (!gameObject.scene.isLoaded)
+      return;
     GameObject go = Instantiate(prefabLSDFlaque, transform.position, Quaternion.identity) as GameObject;
     go.transform.SetParent(Shooter.ProjectilPool, true);
   }

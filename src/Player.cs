@@ -42,6 +42,11 @@ public class Player : Character {
     Coco.fond.SetActive(false);
     black = GameObject.Find("Black");
     black.SetActive(false);
+    // A trip runs as a coroutine on the player and stops with it, so a trip that the last game's end
+    // cut short is cleared here.
+    Coco.tripping = Seringue.tripping = LSDFlaque.tripping = WeedSmoke.tripping = null;
+    CharacterShooter.randomAim = IA.UseSpecialDeath = false;
+    Character_Controller.SetDelay(false);
     player = this;
     startTime = Time.realtimeSinceStartup;
     GetComponent<Animator>().SetBool("Alive", true);

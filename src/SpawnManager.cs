@@ -23,8 +23,8 @@ public class SpawnManager : MonoBehaviour {
     static public bool RandomSpawn;
 
 	/// <summary>
-	/// Static, so it keeps its value across scene loads. Start and Update index waves with it
-	/// directly.
+	/// Static, so it keeps its value across scene loads until Start sets it back to the first wave.
+	/// Start and Update index waves with it directly.
 	/// </summary>
 	public static int currentWave=0;
 
@@ -41,6 +41,7 @@ public class SpawnManager : MonoBehaviour {
         //recover spawn liste
         spawnersLocation = GetComponentsInChildren<Transform>(false);
         
+        currentWave = 0;
         if (levelMatrix) {
             LoadLevelMatrix();
             waves[currentWave].Init();

@@ -22,7 +22,7 @@ public class Wave{
 
 	public class Comp : IComparer{
 		int IComparer.Compare(System.Object x, System.Object y){
-			return ((SpawnEvent)x).timeSpawn >= ((SpawnEvent)y).timeSpawn? 1 : -1;
+			return ((SpawnEvent)x).timeSpawn.CompareTo(((SpawnEvent)y).timeSpawn);
 		}
 	}
 

@@ -24,6 +24,8 @@ public class Zonweed : IA {
     public override void OnDestroy()
     {
         base.OnDestroy();
+        if (!gameObject.scene.isLoaded)
+            return;
         GameObject go = Instantiate(prefabSmoke, transform.position, Quaternion.identity) as GameObject;
         go.transform.SetParent(Shooter.ProjectilPool, true);
   }

@@ -51,6 +51,8 @@ namespace UnityEngine {
 
         public bool activeInHierarchy { get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
 
+        public SceneManagement.Scene scene { get { return new SceneManagement.Scene { isLoaded = !Host.closing }; } }
+
         internal Component Add(System.Type type) {
             Component c = (Component)System.Activator.CreateInstance(type, true);
             c.gameObject = this;

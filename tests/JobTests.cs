@@ -10,6 +10,30 @@ public class JobTests {
 
     static Vector3 Position(string name) { return GameObject.Find(name).transform.position; }
 
+    /// <summary>
+    /// The player dies and the fade ends in the GameOver scene, which holds nothing of the game.
+    /// </summary>
+    static void Die() {
+        Play.Hero().HP = 0;
+        Play.Hero().CheckLive();
+        Host.Run(2.1f);
+        Assert.Equal(new[] { "GameOver" }, Host.Objects.Select(o => o.name));
+    }
+
+    /// <summary>
+    /// The player dies mid-trip and plays again from the GameOver screen, where the hazard trips them anew.
+    /// </summary>
+    static void TripsAgainAfterDyingMidTrip(System.Func<GameObject> hazard) {
+        Play.Spawn(hazard(), Position("Player").x, Position("Player").y);
+        Host.Frame();
+        Die();
+        GameObject.Find("GameOver").GetComponent<ChangeScene>().ChangeTo("Game");
+        Host.Frame();
+        Play.Spawn(hazard(), Position("Player").x, Position("Player").y);
+        Host.Frame();
+        Assert.Equal(-50, Player.Score);
+    }
+
     [Fact]
     public void IntroPlaysTheFilmAndTwoFramesLaterStartsTheMenuMusicAndLoadsTheMenu() {
         PlayZik.flag = false;
@@ -179,6 +203,8 @@ public class JobTests {
         Assert.Equal(6, Play.All<Seringue>().Length);
 
         TouchingHurtsAndKills(HeyRobin);
+        Play.Spawn(Play.Prefab(HeyRobin), 4, 0);
+        Die();
     }
 
     static void TouchingHurtsAndKills(int mob) {
@@ -207,6 +233,8 @@ public class JobTests {
         Assert.Equal(puddles + 1, Play.All<LSDFlaque>().Length);
 
         TouchingHurtsAndKills(LSDF);
+        Play.Spawn(Play.Prefab(LSDF), 4, 0);
+        Die();
     }
 
     [Fact]
@@ -220,6 +248,8 @@ public class JobTests {
         Assert.Equal(9, Play.Hero().HP);
         Assert.Single(Play.All<WeedSmoke>());
         Host.Run(3.5f);
+        Play.Spawn(Play.Prefab(Zonweed), 3, 0);
+        Die();
     }
 
     [Fact]
@@ -246,6 +276,7 @@ public class JobTests {
         Assert.False(CharacterShooter.randomAim);
         Assert.Null(GameObject.Find("White"));
         Assert.Null(Coco.tripping);
+        TripsAgainAfterDyingMidTrip(() => Play.Prefab(Cocaid).GetComponent<Cocaid>().CrottePrefab);
     }
 
     [Fact]
@@ -270,6 +301,7 @@ public class JobTests {
         Input.SetAxis("Horizontal", 1);
         Host.Run(0.2f);
         Assert.True(Position("Player").x > x);
+        TripsAgainAfterDyingMidTrip(() => Play.Prefab(HeyRobin).GetComponent<HeyRobin>().SeringuePrefab);
     }
 
     [Fact]
@@ -289,6 +321,8 @@ public class JobTests {
         Host.Run(5.1f);
         Assert.False(Camera.main.GetComponent<BloomOptimized>().enabled);
         Assert.False(IA.UseSpecialDeath);
+        Play.Spawn(Play.Prefab(Zonweed), 5, 0);
+        TripsAgainAfterDyingMidTrip(() => Play.Prefab(LSDF).GetComponent<LSDF>().prefabLSDFlaque);
     }
 
     [Fact]
@@ -305,6 +339,7 @@ public class JobTests {
         Assert.False(Camera.main.GetComponent<VignetteAndChromaticAberration>().enabled);
         Assert.False(Camera.main.GetComponent<TiltShift>().enabled);
         Assert.Null(WeedSmoke.tripping);
+        TripsAgainAfterDyingMidTrip(() => Play.Prefab(Zonweed).GetComponent<Zonweed>().prefabSmoke);
     }
 
     [Fact]

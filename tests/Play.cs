@@ -23,7 +23,6 @@ static class Play {
             Input.SetAxis(axis, 0);
             CrossPlatformInputManager.SetAxis(axis, 0);
         }
-        SpawnManager.currentWave = 0;
         SpawnManager.RandomSpawn = false;
         if (table.Contains('\t')) {
             string file = Path.GetTempFileName();
