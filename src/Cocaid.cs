@@ -115,7 +115,7 @@ public class Cocaid : IA {
         GameObject go = Instantiate(((Cocaid)reference).CrottePrefab, reference.transform.position, Quaternion.identity) as GameObject;
         // Hazards are parented to the projectile pool, so they stay in the world where they were
         // dropped.
-        go.transform.SetParent(Shooter.ProjectilPool, true);
+        go.transform.SetParent(Shooter.ProjectilePool, true);
       }
 
       // Dashing skips Character_Controller.Move, so the room bounds do not clamp it. Only a wall

@@ -41,7 +41,7 @@ public class HeyRobin : IA {
         Vector3 dir = Quaternion.AngleAxis(360.0f/nbSeringueOnDeath * i, Vector3.back) * Vector3.up;
         // Projectiles face left by default, so each one is rotated from left to its own heading.
         GameObject go = Instantiate(SeringuePrefab, transform.position, Quaternion.FromToRotation(Vector3.left, dir)) as GameObject;
-        go.transform.SetParent(Shooter.ProjectilPool, true);
+        go.transform.SetParent(Shooter.ProjectilePool, true);
         Seringue s = go.GetComponent<Seringue>();
         s.SetDirection(dir);
         }
@@ -93,7 +93,7 @@ public class HeyRobin : IA {
                 // The aim toward the player is spread by up to ±MaxDeltaAngle/2 degrees.
                 Vector3 dirToPlayer = (Quaternion.AngleAxis(Random.Range(-((HeyRobin)reference).MaxDeltaAngle/2, ((HeyRobin)reference).MaxDeltaAngle / 2), Vector3.back) * (player.transform.position - reference.transform.position).normalized);
                 GameObject go = Instantiate(((HeyRobin)reference).SeringuePrefab, reference.transform.position, Quaternion.FromToRotation(Vector3.left, dirToPlayer)) as GameObject;
-        go.transform.SetParent(Shooter.ProjectilPool, true);
+        go.transform.SetParent(Shooter.ProjectilePool, true);
         Seringue s = go.GetComponent<Seringue>();
         s.SetDirection(dirToPlayer);
       }

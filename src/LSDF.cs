@@ -19,7 +19,7 @@ public class LSDF : IA {
     {
       ((LSDFMain) current).direction = Vector3.Reflect(((LSDFMain) current).direction, (Vector3)other.contacts[0].normal);
       GameObject go = Instantiate(prefabLSDFlaque, transform.position, Quaternion.identity) as GameObject;
-      go.transform.SetParent(Shooter.ProjectilPool, true);
+      go.transform.SetParent(Shooter.ProjectilePool, true);
     }
     else
     {
@@ -43,7 +43,7 @@ public class LSDF : IA {
     if (!gameObject.scene.isLoaded)
       return;
     GameObject go = Instantiate(prefabLSDFlaque, transform.position, Quaternion.identity) as GameObject;
-    go.transform.SetParent(Shooter.ProjectilPool, true);
+    go.transform.SetParent(Shooter.ProjectilePool, true);
   }
 
   public class LSDFMain : IA.State

@@ -22,7 +22,7 @@ public class Player : Character {
   public static bool Alive = true;
   public bool flag = true;
 
-  private Material bl;
+  private Material blackMaterial;
   private static float startTime;
 
   public static Player player;
@@ -36,8 +36,8 @@ public class Player : Character {
     Combo = 0;
     // Overlay objects must be active when looked up and are hidden right after, because Find does
     // not return inactive objects.
-    Seringue.pysche = GameObject.FindGameObjectWithTag("Fond");
-    Seringue.pysche.SetActive(false);
+    Seringue.psyche = GameObject.FindGameObjectWithTag("Fond");
+    Seringue.psyche.SetActive(false);
     Coco.fond = GameObject.Find("White");
     Coco.fond.SetActive(false);
     black = GameObject.Find("Black");
@@ -65,13 +65,13 @@ public class Player : Character {
         DeathTime = Time.realtimeSinceStartup;
         flag = false;
         black.SetActive(true);
-        bl = black.GetComponent<Renderer>().material;
+        blackMaterial = black.GetComponent<Renderer>().material;
     }
 
     if(!Alive && !flag)
     {
       // The fade reaches full alpha after 2 seconds, and then the GameOver scene loads.
-      bl.color = new Color(0, 0, 0, (Time.realtimeSinceStartup - DeathTime) / 2);
+      blackMaterial.color = new Color(0, 0, 0, (Time.realtimeSinceStartup - DeathTime) / 2);
             SpawnManager.currentWave = 0;
         if (Time.realtimeSinceStartup - DeathTime > 2)
         {

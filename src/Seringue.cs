@@ -5,7 +5,7 @@ public class Seringue : Projectile
 {
 	public static float StartTime;
 	public static Coroutine tripping = null;
-	public static GameObject pysche;
+	public static GameObject psyche;
 	public static float Duration = 5f;
     
     // hit another character
@@ -44,9 +44,9 @@ public class Seringue : Projectile
 		Character_Controller.SetDelay(true);
 		Player.Score -= 50;
 
-		pysche.SetActive(true);
+		psyche.SetActive(true);
 		AkSoundEngine.PostEvent("Play_MV_laugh",player.gameObject);
-		Material mat = pysche.GetComponent<Renderer>().material;
+		Material mat = psyche.GetComponent<Renderer>().material;
 
 	 	while( Time.realtimeSinceStartup - StartTime < Duration) {
 	 		// With t seconds elapsed, alpha rises from 0.5 to about 0.82 over the first 1.3 s,
@@ -56,7 +56,7 @@ public class Seringue : Projectile
 	 	}
 
 		Character_Controller.SetDelay(false);
-		pysche.SetActive(false);
+		psyche.SetActive(false);
 		tripping = null;
 	}
 }

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Shooter : MonoBehaviour {
-  public static Transform ProjectilPool;
+  public static Transform ProjectilePool;
 
   public GameObject projectilePrefab = null;
   public Vector3[] shootingOrigin = new Vector3[8];
@@ -13,9 +13,9 @@ public class Shooter : MonoBehaviour {
   {
     // Only the first Shooter to start looks up the pool. Later ones reuse it until scene unload
     // destroys it.
-    if (!ProjectilPool)
+    if (!ProjectilePool)
     {
-      ProjectilPool = GameObject.Find("ProjectilePool").transform;
+      ProjectilePool = GameObject.Find("ProjectilePool").transform;
     }
   }
 
@@ -31,7 +31,7 @@ public class Shooter : MonoBehaviour {
       // The spawn offset is indexed by the eight-way direction cast to int, so shootingOrigin must
       // cover every Direction value that can occur.
       GameObject projectile = Instantiate(projectilePrefab, transform.position + shootingOrigin[(int)DirectionUtility.Vector2Direction(direction)], Quaternion.FromToRotation(Vector3.left, direction)) as GameObject;
-      projectile.transform.SetParent(ProjectilPool, true);
+      projectile.transform.SetParent(ProjectilePool, true);
       Projectile p = projectile.GetComponent<Projectile>();
       p.SetDirection(direction);
       p.SetSender(this);

@@ -27,7 +27,7 @@ public class Zonweed : IA {
         if (!gameObject.scene.isLoaded)
             return;
         GameObject go = Instantiate(prefabSmoke, transform.position, Quaternion.identity) as GameObject;
-        go.transform.SetParent(Shooter.ProjectilPool, true);
+        go.transform.SetParent(Shooter.ProjectilePool, true);
   }
 
   public class ZonweedMain : IA.State
