@@ -120,8 +120,7 @@ public class Cocaid : IA {
 
       // Dashing skips Character_Controller.Move, so the room bounds do not clamp it. Only a wall
       // trigger ends it.
-      Vector3 mv = direction * ((Cocaid)reference).Speed * Time.deltaTime;
-            reference.transform.position += mv;
+      reference.transform.position += direction * ((Cocaid)reference).Speed * Time.deltaTime;
     }
 
   }

@@ -65,12 +65,10 @@ public class HeyRobin : IA {
 
     public override void Update()
     {
-      Vector3 oldDir = direction;
-
       Character_Controller.Move(reference.transform, direction * ((HeyRobin)reference).Speed * Time.deltaTime);
       // The animation uses last frame's vertical direction, which is the one that produced this
       // move.
-      reference.Animate(oldDir.y);
+      reference.Animate(direction.y);
 
       //Change direction to follow currentDestination
       direction = Vector3.RotateTowards(direction, (currentDestination - reference.transform.position).normalized, ((HeyRobin)reference).MaxAngularSpeed, 0).normalized;

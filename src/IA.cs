@@ -49,9 +49,8 @@ public abstract class IA : MonoBehaviour {
       GameObject go = Instantiate(SpecialDeathFireworks, transform.position, Quaternion.identity) as GameObject;
       go.transform.SetParent(particlePool, true);
       ParticleSystem ps = go.GetComponentInChildren<ParticleSystem>();
-      ps.Emit(1);
       // Only one particle is emitted for each death.
-      ps.startLifetime = ps.startLifetime;
+      ps.Emit(1);
     }
   }
 

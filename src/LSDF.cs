@@ -17,7 +17,7 @@ public class LSDF : IA {
     // a puddle at each bounce.
     if (other.gameObject.CompareTag("Wall") || other.gameObject.CompareTag("LSDF"))
     {
-      ((LSDFMain) current).direction = Vector3.Reflect(((LSDFMain) current).direction, (Vector3)other.contacts[0].normal);
+      ((LSDFMain) current).direction = Vector3.Reflect(((LSDFMain) current).direction, other.contacts[0].normal);
       GameObject go = Instantiate(prefabLSDFlaque, transform.position, Quaternion.identity) as GameObject;
       go.transform.SetParent(Shooter.ProjectilePool, true);
     }
@@ -57,10 +57,9 @@ public class LSDF : IA {
 
     public override void Update()
     {
-      Vector3 oldDir = direction;
       // Movement is not clamped by Move, so only wall collisions keep this enemy inside the room.
       reference.transform.position += direction * ((LSDF)reference).Speed * Time.deltaTime;
-      reference.Animate(oldDir.y);
+      reference.Animate(direction.y);
     }
 
   }

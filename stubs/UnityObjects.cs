@@ -238,7 +238,6 @@ namespace UnityEngine {
 
     public class ParticleSystem : Component {
         public int particleCount;
-        public float startLifetime = 1;
 
         public void Emit(int count) { particleCount += count; }
     }
