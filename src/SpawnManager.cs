@@ -125,7 +125,7 @@ public class SpawnManager : MonoBehaviour {
 
             wave.start = int.Parse(elems[0]);
             wave.end = int.Parse(elems[1]);
-            for(int i = 0; i<4; i++)
+            for(int i = 0; i<wave.mobs.Length; i++)
 	            wave.mobs[i] = int.Parse(elems[2+i]);
             wave.difficulty = int.Parse(elems[6]);
 

@@ -79,7 +79,7 @@ public class Wave{
 	public int MobCount(){
 		int count = 0;
 
-		for(int i = 0; i< 4; i++)
+		for(int i = 0; i< mobs.Length; i++)
 			count += mobs[i];
 
 		return count;
@@ -87,7 +87,7 @@ public class Wave{
 
 	public int CalculateDifficulty(){
 		int difficulty = 0;
-		for(int i = 0; i < 4; i++)
+		for(int i = 0; i < mobs.Length; i++)
 			difficulty += mobs[i] * values[i];
 		
 		return difficulty;
