@@ -9,7 +9,7 @@ using UnityStandardAssets.CrossPlatformInput;
 /// </summary>
 static class Play {
     public static readonly string Table = Path.Combine(System.AppContext.BaseDirectory, "levelMatrix.txt");
-    // Two waves with no mob, so that a job's test meets only the enemies that it spawns.
+    // Two waves with no mob, so that a test meets only the enemies that it spawns.
     public const string Quiet = "Start\tEnd\tZonweed\tHeyRobin\tLSDF\tCocaid\tDifficulty\n0\t1\t0\t0\t0\t0\t0\n2\t1000\t0\t0\t0\t0\t0\n";
     static StringWriter output;
 

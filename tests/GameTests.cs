@@ -4,8 +4,8 @@ using UnityStandardAssets.CrossPlatformInput;
 using UnityStandardAssets.ImageEffects;
 using Xunit;
 
-// One test a job, each through the scene that example/ builds for it.
-public class JobTests {
+// One test for each thing that the game does, each through the scene that example/ builds for it.
+public class GameTests {
     const int Zonweed = 0, HeyRobin = 1, LSDF = 2, Cocaid = 3;
 
     static Vector3 Position(string name) { return GameObject.Find(name).transform.position; }
